@@ -1,0 +1,8 @@
+using static TstJWS.MoadianLib.DB.TaxTableDB;
+
+namespace TstJWS.MoadianLib.API
+{
+    class IAPIConst
+    {
+    }
+}

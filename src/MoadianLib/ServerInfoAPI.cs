@@ -1,0 +1,16 @@
+using System.Net;
+using TstJWS.MoadianLib.API;
+
+namespace TstJWS.MoadianLib
+{
+    class ServerInfoAPI : GetAPI
+    {
+        override protected string DownloadString(WebClient wc)
+        {
+            // Server information needs the auth token, unlike the nonce call.
+            this.AddToken(wc);
+            string response = wc.DownloadString(TaxAPI.API_URL + "server-information" + TaxAPI.SUFFIX);
+            return response;
+        }
+    }
+}

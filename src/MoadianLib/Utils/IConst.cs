@@ -1,0 +1,13 @@
+namespace TstJWS.MoadianLib.Utils
+{
+    public class IConst
+    {
+        /// <summary>
+        /// Must equal the value the main program stores under COMPMOADIAN, otherwise sending is
+        /// refused.
+        /// </summary>
+        public const int COMPATIBILITY_CODE = 20001;
+        public static readonly string LOGIN_REQ = "https://portal.example/php-lib/moadian-login-request.php";
+        public static readonly string PASS_REQ = "https://portal.example/php-lib/moadian-pass-request.php";
+    }
+}
