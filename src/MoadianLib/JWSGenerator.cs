@@ -28,7 +28,7 @@ namespace TstJWS.MoadianLib
             // The payload is parsed as JSON first, so it must be valid JSON or this throws. x5c
             // carries the base64 DER certificate.
             string encoded = JwtBuilder.Create()
-                .WithAlgorithm(new RS256Algorithm(myRsaPrivateKey, myRsaPublicKey))
+                .WithAlgorithm(new RS256Algorithm(myRsaPublicKey, myRsaPrivateKey))
                 .AddHeader(HeaderName.X5c, new[] { Convert.ToBase64String(certificate.GetRawCertData()) })
                 .AddHeader("sigT", DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", System.Globalization.CultureInfo.InvariantCulture))
                 .AddHeader("crit", new[] { "sigT" })

@@ -1,4 +1,3 @@
-using INIFileParser.Model;
 using System;
 using System.Runtime.InteropServices;
 using TINYLib;

@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Management;
-using INIFileParser.Model;
 using System.Windows.Forms;
-using static INIFileParser.IniUtils;
 using TstJWS.MoadianLib.Utils;
 
 namespace TstJWS.SolnorenSrv

@@ -38,6 +38,27 @@ namespace TstJWS.MoadianLib.API
         public abstract JsonNode? MakeRequest();
 
         /// <summary>
+        /// Runs the request and keeps its parsed reply. An error reply of the service is shown
+        /// and kept, then thrown as its text.
+        /// </summary>
+        protected JsonNode? Request(Func<WebClient, string> send)
+        {
+            try
+            {
+                using (WebClient wc = new WebClient { Encoding = System.Text.Encoding.UTF8 })
+                {
+                    jsonResponse = JsonNode.Parse(send(wc));
+                }
+            }
+            catch (WebException ex) when (ex.Response != null)
+            {
+                jsonResponse = MoadianErrHandler.getResponseError(ex);
+                throw new ExceptionMoadian(ex.Message + "\n" + jsonResponse?.ToJsonString());
+            }
+            return jsonResponse;
+        }
+
+        /// <summary>
         /// Reading this before a response has been stored throws ExceptionNull instead of returning
         /// null.
         /// </summary>
