@@ -34,5 +34,19 @@ namespace TstJWS.Properties
             get { return ((string)(this["LAST_FOLDER"])); }
             set { this["LAST_FOLDER"] = value; }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://portal.example/php-lib/moadian-login-request.php")]
+        public string LOGIN_REQ
+        {
+            get { return ((string)(this["LOGIN_REQ"])); }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://portal.example/php-lib/moadian-pass-request.php")]
+        public string PASS_REQ
+        {
+            get { return ((string)(this["PASS_REQ"])); }
+        }
     }
 }

@@ -238,8 +238,13 @@ namespace TstJWS.UI
         /// </summary>
         private void button3_Click(object sender, EventArgs e)
         {
-            Process.Start(@"https://solnoren.example/buy-obrania.php?pmob=" + Pref.GetUserMobileNO()
-                + "&pass=" + Pref.GetL() + "&pcid=" + this.TxtLockDevId.Text + "&appType=" + DBConn.GetInstance().ConnTypeStr);
+            string url = @"https://solnoren.example/buy-obrania.php?pmob=" + Pref.GetUserMobileNO()
+                + "&pass=" + Pref.GetL() + "&pcid=" + this.TxtLockDevId.Text + "&appType=" + DBConn.GetInstance().ConnTypeStr;
+            // Mono's shell execute no longer hands a URL to xdg-open, so it is called by name there.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + url + "\"");
+            else
+                Process.Start(url);
         }
 
         /// <summary>

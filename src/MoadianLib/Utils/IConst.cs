@@ -7,7 +7,7 @@ namespace TstJWS.MoadianLib.Utils
         /// refused.
         /// </summary>
         public const int COMPATIBILITY_CODE = 20001;
-        public static readonly string LOGIN_REQ = "https://portal.example/php-lib/moadian-login-request.php";
-        public static readonly string PASS_REQ = "https://portal.example/php-lib/moadian-pass-request.php";
+        public static readonly string LOGIN_REQ = TstJWS.Properties.Settings.Default.LOGIN_REQ;
+        public static readonly string PASS_REQ = TstJWS.Properties.Settings.Default.PASS_REQ;
     }
 }
