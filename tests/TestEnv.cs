@@ -19,7 +19,6 @@ namespace TstJWS.Tests
     {
         public static readonly string Run = Path.GetFullPath(Environment.GetEnvironmentVariable("TSTJWS_RUN") ?? "/tmp/tstjws-run");
         public static readonly string Root = FindRoot(AppDomain.CurrentDomain.BaseDirectory);
-        public const string ClientId = "A11216";
 
         static TestEnv()
         {
@@ -38,7 +37,8 @@ namespace TstJWS.Tests
         public static void ResetDb()
         {
             DBConn.GetInstance().GetCommand(File.ReadAllText(Path.Combine(Root, "stubs/sqlserver/schema.sql"))).ExecuteNonQuery();
-            PrefMngTbl.Write(PrefMngTbl.CLIENT_ID_KEY, ClientId);
+            // The tax service keeps what it accepted, so each test's tax ids are its own.
+            PrefMngTbl.Write(PrefMngTbl.CLIENT_ID_KEY, "A" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant());
             PrefMngTbl.Write(PrefMngTbl.ECONOMIC_KEY, "10101010101");
             PrefMngTbl.Write(PrefMngTbl.PRIVATE_KEY, Run + "/keys/private.pem");
             PrefMngTbl.Write(PrefMngTbl.CERTIFICATE, Run + "/keys/certificate.crt");
@@ -58,12 +58,24 @@ namespace TstJWS.Tests
         }
 
         /// <summary>
-        /// The newest tax record row of the invoice, as the list shows it.
+        /// The newest tax record row of each invoice, in the list read again.
         /// </summary>
-        public static DataGridViewRow Row(FrmMain main, int invIden)
+        public static List<DataGridViewRow> Rows(FrmMain main, params int[] invIdens)
         {
             main.LoadList();
-            return Grid(main).Rows.Cast<DataGridViewRow>().First(r => (int)r.Cells["invIden"].Value == invIden);
+            return invIdens.Select(i => Grid(main).Rows.Cast<DataGridViewRow>().First(r => (int)r.Cells["invIden"].Value == i)).ToList();
+        }
+
+        public static DataGridViewRow Row(FrmMain main, int invIden)
+        {
+            return Rows(main, invIden)[0];
+        }
+
+        public static void Select(FrmMain main, params int[] invIdens)
+        {
+            List<DataGridViewRow> rows = Rows(main, invIdens);
+            Grid(main).ClearSelection();
+            rows.ForEach(r => r.Selected = true);
         }
 
         public static T Control<T>(Form form, string name) where T : Control
