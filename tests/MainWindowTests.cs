@@ -228,5 +228,33 @@ namespace TstJWS.Tests
             Assert.Equal(DateTime.Today.AddDays(1).ToUniversalTime().ToString("yyyy-MM-dd'T'HH:mm:ss'Z'"), end);
             Assert.DoesNotContain("+", start + end);
         }
+
+        [Fact]
+        public void SettingsAreSavedThenReadBack()
+        {
+            using (FrmSettings settings = new FrmSettings())
+            {
+                settings.Show();
+                Assert.Equal(TestEnv.Run + "/keys/private.pem", TestEnv.Control<TextBox>(settings, "TxtPrivateKey").Text);
+                Assert.Equal(0, TestEnv.Control<ComboBox>(settings, "CmbCurrency").SelectedIndex);
+                TestEnv.Control<TextBox>(settings, "TxtClientId").Text = "B12345 ";
+                TestEnv.Control<ComboBox>(settings, "CmbCurrency").SelectedIndex = 1;
+                TestEnv.Control<ComboBox>(settings, "CmbBillType").SelectedIndex = 2;
+                settings.SaveSettings();
+            }
+            Assert.Equal("B12345", Pref.GetUniquClientId());
+            Assert.Equal(10, Pref.CurrencyMulti());
+            Assert.Equal(PrefMngTbl.BILL_DETECTION_NAT_CODE, PrefMngTbl.Read(PrefMngTbl.BILL_TYPE_DETECTION, 0));
+
+            PrefMngTbl.Write(PrefMngTbl.CURRENCY_TYPE, 0);
+            using (FrmSettings again = new FrmSettings())
+            {
+                again.Show();
+                Assert.Equal("B12345", TestEnv.Control<TextBox>(again, "TxtClientId").Text);
+                Assert.Equal(2, TestEnv.Control<ComboBox>(again, "CmbBillType").SelectedIndex);
+                Assert.Equal(-1, TestEnv.Control<ComboBox>(again, "CmbCurrency").SelectedIndex);
+                Assert.Throws<ExceptionMoadian>(() => again.SaveSettings());
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -24,6 +25,11 @@ namespace TstJWS.Tests
         {
             Environment.CurrentDirectory = Run;
             TaxAPI.SetAPIURL(TaxAPI.SERVER_LOCAL);
+            // Mono reads application settings from the running exe's config, here the test host's;
+            // the program's own config is beside the tests, so its values are applied.
+            ClientSettingsSection section = (ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/TstJWS.Properties.Settings");
+            foreach (SettingElement setting in section.Settings)
+                Properties.Settings.Default[setting.Name] = setting.Value.ValueXml.InnerText;
         }
 
         private static string FindRoot(string dir)
