@@ -52,7 +52,7 @@ namespace TstJWS.UI
             this.MnuDebug});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
-            this.menuStrip1.Size = new System.Drawing.Size(1200, 28);
+            this.menuStrip1.Size = new System.Drawing.Size(1000, 28);
             this.menuStrip1.TabIndex = 0;
             // 
             // MnuSend
@@ -125,7 +125,7 @@ namespace TstJWS.UI
             // ChipSell
             // 
             this.ChipSell.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.ChipSell.Location = new System.Drawing.Point(1070, 36);
+            this.ChipSell.Location = new System.Drawing.Point(870, 36);
             this.ChipSell.Name = "ChipSell";
             this.ChipSell.Size = new System.Drawing.Size(118, 32);
             this.ChipSell.TabIndex = 1;
@@ -135,7 +135,7 @@ namespace TstJWS.UI
             // ChipReturn
             // 
             this.ChipReturn.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.ChipReturn.Location = new System.Drawing.Point(940, 36);
+            this.ChipReturn.Location = new System.Drawing.Point(740, 36);
             this.ChipReturn.Name = "ChipReturn";
             this.ChipReturn.Size = new System.Drawing.Size(118, 32);
             this.ChipReturn.TabIndex = 2;
@@ -153,7 +153,7 @@ namespace TstJWS.UI
             this.DgvInvoices.Name = "DgvInvoices";
             this.DgvInvoices.ReadOnly = true;
             this.DgvInvoices.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
-            this.DgvInvoices.Size = new System.Drawing.Size(1176, 560);
+            this.DgvInvoices.Size = new System.Drawing.Size(976, 532);
             this.DgvInvoices.TabIndex = 3;
             this.DgvInvoices.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.DgvInvoices_CellFormatting);
             // 
@@ -161,7 +161,7 @@ namespace TstJWS.UI
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 17F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(1200, 648);
+            this.ClientSize = new System.Drawing.Size(1000, 620);
             this.Controls.Add(this.DgvInvoices);
             this.Controls.Add(this.ChipReturn);
             this.Controls.Add(this.ChipSell);
