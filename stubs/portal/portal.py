@@ -14,10 +14,8 @@ GET /updates/<name>.zip   the update package named in lastVerFile.
 Test-only endpoints (not part of the real service):
   GET  /test/ping                     -> "pong"
   GET  /test/code?mobile=M            -> last code for M as plain text (404 if none)
-  GET  /test/account?mobile=M         -> the stored account as JSON (404 if none)
   POST /test/set-paid  mobile=M [expiration=14051230] [hasSubs=YES|NO]
                                       -> account's subscription state (404 if unknown mobile)
-  POST /test/reset                    -> forget all accounts
 """
 import argparse
 import io
@@ -138,8 +136,6 @@ class Handler(BaseHTTPRequestHandler):
             acc = dict(accounts[mobile]) if mobile in accounts else None
         if url.path == "/test/code" and acc:
             return self.reply(200, acc["code"], "text/plain")
-        if url.path == "/test/account" and acc:
-            return self.reply(200, acc)
         self.reply(404, "not found", "text/plain")
 
     def do_POST(self):
@@ -152,36 +148,24 @@ class Handler(BaseHTTPRequestHandler):
             return self.reply(200, login_request(form))
         if path == "/test/set-paid":
             return self.reply(*set_paid(form))
-        if path == "/test/reset":
-            with lock:
-                accounts.clear()
-            log("reset")
-            return self.reply(200, {"ok": True})
         self.reply(404, "not found", "text/plain")
 
 
-def build_zip(version, name, folder):
+def build_zip(version, name):
     buf = io.BytesIO()
     with zipfile.ZipFile(buf, "w", zipfile.ZIP_DEFLATED) as z:
         z.writestr("readme.txt", "Stand-in update package %s, version %s, served by the test portal.\n"
                    % (name, version))
-    data = buf.getvalue()
-    if folder:
-        os.makedirs(folder, exist_ok=True)
-        with open(os.path.join(folder, name + ".zip"), "wb") as f:
-            f.write(data)
-    return data
+    return buf.getvalue()
 
 
 def main():
     ap = argparse.ArgumentParser(description="Stand-in subscription portal")
     ap.add_argument("--port", type=int, default=int(os.environ.get("PORTAL_PORT", "8765")))
     ap.add_argument("--last-ver", type=float, default=float(os.environ.get("PORTAL_LAST_VER", "9.23")))
-    ap.add_argument("--update-dir", default=os.environ.get("PORTAL_UPDATE_DIR", ""),
-                    help="also write the update zip into this folder")
     args = ap.parse_args()
     config.update(port=args.port, lastVer=args.last_ver, updateName="TstJWS-%s" % args.last_ver)
-    config["updateZip"] = build_zip(args.last_ver, config["updateName"], args.update_dir)
+    config["updateZip"] = build_zip(args.last_ver, config["updateName"])
     server = ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
     log("portal listening on 127.0.0.1:%d lastVer=%s update=/updates/%s.zip"
         % (args.port, args.last_ver, config["updateName"]))

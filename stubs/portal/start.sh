@@ -5,7 +5,7 @@
 # and returns once the portal answers (exit 1 if it does not within 10 s).
 set -e
 here="$(cd "$(dirname "$0")" && pwd)"
-run_dir="${1:?usage: start.sh RUN_DIR [--port N] [--last-ver V] [--update-dir DIR]}"
+run_dir="${1:?usage: start.sh RUN_DIR [--port N] [--last-ver V]}"
 shift
 mkdir -p "$run_dir"
 pid_file="$run_dir/portal.pid"
