@@ -123,5 +123,15 @@ namespace TstJWS.Tests
             DebugMng.CleanDebugFile();
             Assert.False(File.Exists(log));
         }
+
+        [Fact]
+        public void ErrorTextsGuideTheUserOrPassTheMessageOn()
+        {
+            Assert.Equal("NULL", MoadianLib.MoadianErrHandler.AnalyseError(null));
+            Assert.StartsWith("لطفااتصال به اینترنت را بررسی نمایید.\nServer Unavailable",
+                MoadianLib.MoadianErrHandler.AnalyseError(new Exception("Server Unavailable")));
+            Assert.Equal("Violation of PRIMARY KEY constraint 'PK_faktor01'",
+                MoadianLib.MoadianErrHandler.AnalyseError(new Exception("Violation of PRIMARY KEY constraint 'PK_faktor01'")));
+        }
     }
 }
