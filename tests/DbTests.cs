@@ -23,11 +23,6 @@ namespace TstJWS.Tests
             TestEnv.ResetDb();
         }
 
-        private static DataRow TaxRow(int invIden)
-        {
-            return DBUtils.SelectTop("select * from vFaktor01Tax where invIden = " + invIden + " order by sn desc");
-        }
-
         [Fact]
         public void SaleInvoiceLoadsWithItemsPaymentsPersonAndTaxRecords()
         {
@@ -61,7 +56,7 @@ namespace TstJWS.Tests
                 Assert.Throws<ExceptionMoadian>(() => Faktor01DBFactory.CreateFaktor01("4", Faktor01DB.KIND_RETURN)).Message);
 
             new TaxReturnInvoiceDB().Insert(new TaxReturnInvoice { InvoiceIdenReturn = 4, InvoiceIdenSell = 3 });
-            Assert.Equal(Faktor01DB.HAS_RETURN, (int)TaxRow(3)["taxStatus"]);
+            Assert.Equal(Faktor01DB.HAS_RETURN, (int)TestEnv.TaxRow(3)["taxStatus"]);
             Faktor01Return ret = (Faktor01Return)Faktor01DBFactory.CreateFaktor01("4", Faktor01DB.KIND_RETURN);
             Assert.Equal(new[] { 2M, 4M }, ret.MoadianFaktorls.OrderBy(f => f.Kalacode).Select(f => f.Tedad));
             Assert.Equal(Invoice.CONTEXT_RETURN, new BuySellAdap(Faktor01DBFactory.CreateFaktor01("4", Faktor01DB.KIND_RETURN)).GetContext());
@@ -77,7 +72,7 @@ namespace TstJWS.Tests
             Assert.Contains("امکان برگشت تمامی کالاهای", Assert.Throws<ExceptionMoadian>(() => Faktor01DBFactory.CreateFaktor01("4", Faktor01DB.KIND_RETURN).MoadianFaktorls).Message);
 
             new TaxReturnInvoiceDB().UnlinkReferenceSell(new TaxReturnInvoice { InvoiceIdenReturn = 4, InvoiceIdenSell = 3 });
-            Assert.Equal(Faktor01DB.RE_UPLOADED, (int)TaxRow(3)["taxStatus"]);
+            Assert.Equal(Faktor01DB.RE_UPLOADED, (int)TestEnv.TaxRow(3)["taxStatus"]);
             Assert.Throws<ExceptionMoadian>(() => Faktor01DBFactory.CreateFaktor01("4", Faktor01DB.KIND_RETURN));
         }
 
@@ -126,14 +121,14 @@ namespace TstJWS.Tests
             Assert.Throws<ExceptionMoadian>(() => db.AfterInquiryStatus(new ResInquiryAPI { Uid = uid1, Status = ResInquiryAPI.SUCCESS }));
 
             db.AddRefNO(uid1, "ref-1");
-            Assert.Equal(TaxTableDB.SENT, (int)TaxRow(1)["uploadStatus"]);
-            Assert.Equal("ref-1", TaxRow(1)["referenceNO"]);
-            Assert.Equal(Faktor01DB.PROCESSING, (int)TaxRow(1)["taxStatus"]);
+            Assert.Equal(TaxTableDB.SENT, (int)TestEnv.TaxRow(1)["uploadStatus"]);
+            Assert.Equal("ref-1", TestEnv.TaxRow(1)["referenceNO"]);
+            Assert.Equal(Faktor01DB.PROCESSING, (int)TestEnv.TaxRow(1)["taxStatus"]);
             Assert.Contains("قبلا ثبت شده", Assert.Throws<ExceptionMoadian>(() => db.AddRefNO(uid1, "ref-2")).Message);
 
             db.AfterInquiryStatus(new ResInquiryAPI { Uid = uid1, Status = ResInquiryAPI.SUCCESS });
-            Assert.Equal(TaxTableDB.SUCCESS, (int)TaxRow(1)["uploadStatus"]);
-            Assert.Equal(Faktor01DB.UPLOADED, (int)TaxRow(1)["taxStatus"]);
+            Assert.Equal(TaxTableDB.SUCCESS, (int)TestEnv.TaxRow(1)["uploadStatus"]);
+            Assert.Equal(Faktor01DB.UPLOADED, (int)TestEnv.TaxRow(1)["taxStatus"]);
             Assert.Throws<ExceptionMoadian>(() => db.AfterInquiryStatus(new ResInquiryAPI { Uid = uid1, Status = ResInquiryAPI.SUCCESS }));
 
             string uid2 = "6f1c2a10-0002-4c3e-9a55-000000000002";
@@ -141,9 +136,9 @@ namespace TstJWS.Tests
             Data data = new Data { Error = new System.Collections.Generic.List<Error> { new Error { Code = "E1", Message = "wrong", Type = "ERROR" } },
                 Warning = new System.Collections.Generic.List<Error>() };
             db.AfterInquiryStatus(new ResInquiryAPI { Uid = uid2, Status = ResInquiryAPI.FAILED, Data = data });
-            Assert.Equal(TaxTableDB.FAILED, (int)TaxRow(2)["uploadStatus"]);
-            Assert.Equal("E1: wrong/", TaxRow(2)["errStr"]);
-            Assert.Equal(Faktor01DB.CREATED, (int)TaxRow(2)["taxStatus"]);
+            Assert.Equal(TaxTableDB.FAILED, (int)TestEnv.TaxRow(2)["uploadStatus"]);
+            Assert.Equal("E1: wrong/", TestEnv.TaxRow(2)["errStr"]);
+            Assert.Equal(Faktor01DB.CREATED, (int)TestEnv.TaxRow(2)["taxStatus"]);
 
             Assert.Contains("NULL", Assert.Throws<ExceptionMoadian>(() => db.AfterInquiryStatus(new ResInquiryAPI())).Message);
             Assert.Throws<ExceptionMoadian>(() => db.AddRefNO(Guid.NewGuid().ToString(), "ref-4"));
@@ -155,7 +150,7 @@ namespace TstJWS.Tests
             Faktor01 withBuyer = Faktor01DBFactory.CreateFaktor01("1", Faktor01DB.KIND_SELL);
             withBuyer.SetBillType();
             Assert.Equal(1, withBuyer.BillType);
-            Assert.Equal(1, (int)TaxRow(1)["billType"]);
+            Assert.Equal(1, (int)TestEnv.TaxRow(1)["billType"]);
 
             Assert.Throws<ExceptionMoadian>(() => Faktor01DBFactory.CreateFaktor01("2", Faktor01DB.KIND_SELL).SetBillType());
             PrefMngTbl.Write(PrefMngTbl.BILL_TYPE_DETECTION, PrefMngTbl.BILL_DETECTION_NAT_CODE);
@@ -171,7 +166,7 @@ namespace TstJWS.Tests
             Assert.Equal(1, all2.BillType);
             all2.SetBillType(0);
             all2.SetBillType();
-            Assert.Equal(2, (int)TaxRow(3)["billType"]);
+            Assert.Equal(2, (int)TestEnv.TaxRow(3)["billType"]);
 
             Assert.Throws<ExceptionMoadian>(() => noBuyer.SetBillType(1));
             DBConn.GetInstance().GetCommand("update faktor01 set taxStatus = 3 where invIden = 3").ExecuteNonQuery();

@@ -35,11 +35,6 @@ namespace TstJWS.Tests
             main.Dispose();
         }
 
-        private static DataRow TaxRow(int invIden)
-        {
-            return DBUtils.SelectTop("select * from vFaktor01Tax where invIden = " + invIden + " order by sn desc");
-        }
-
         private List<SendReport> Send(params int[] invIdens)
         {
             return main.SendRows(TestEnv.Rows(main, invIdens));
@@ -84,10 +79,10 @@ namespace TstJWS.Tests
             PrefMngTbl.Write(PrefMngTbl.BILL_TYPE_DETECTION, PrefMngTbl.BILL_DETECTION_NAT_CODE);
             List<SendReport> sent = Send(1, 2);
             AllOk(sent);
-            Assert.Equal(TaxTableDB.SENT, (int)TaxRow(1)["uploadStatus"]);
-            Assert.Equal(sent[0].DetailMessage, TaxRow(1)["referenceNO"]);
-            Assert.Equal(Faktor01DB.PROCESSING, (int)TaxRow(2)["taxStatus"]);
-            Assert.Equal(2, (int)TaxRow(2)["billType"]);
+            Assert.Equal(TaxTableDB.SENT, (int)TestEnv.TaxRow(1)["uploadStatus"]);
+            Assert.Equal(sent[0].DetailMessage, TestEnv.TaxRow(1)["referenceNO"]);
+            Assert.Equal(Faktor01DB.PROCESSING, (int)TestEnv.TaxRow(2)["taxStatus"]);
+            Assert.Equal(2, (int)TestEnv.TaxRow(2)["billType"]);
 
             // The invoice JSON is logged: type 1 names its buyer, type 2 does not.
             string log = File.ReadAllText(DirectoryMng.GetAppPath() + "log.txt");
@@ -95,8 +90,8 @@ namespace TstJWS.Tests
             Assert.Contains("\"inty\":2", log);
 
             AllOk(Inquire(1, 2));
-            Assert.Equal(TaxTableDB.SUCCESS, (int)TaxRow(1)["uploadStatus"]);
-            Assert.Equal(Faktor01DB.UPLOADED, (int)TaxRow(2)["taxStatus"]);
+            Assert.Equal(TaxTableDB.SUCCESS, (int)TestEnv.TaxRow(1)["uploadStatus"]);
+            Assert.Equal(Faktor01DB.UPLOADED, (int)TestEnv.TaxRow(2)["taxStatus"]);
             Assert.Contains("امکان استعلام این فاکتور نیست", Inquire(1)[0].StatusMessage);
             Assert.Contains("امکان آپلود این فاکتور نیست", Send(1)[0].StatusMessage);
         }
@@ -107,7 +102,7 @@ namespace TstJWS.Tests
             List<SendReport> sent = Send(2, 3);
             Assert.Contains("کد ملی، کد اقتصادی", sent[0].StatusMessage);
             Assert.Equal(SendReport.STATUS_OK, sent[1].Status);
-            Assert.Equal(Faktor01DB.CREATED, (int)TaxRow(2)["taxStatus"]);
+            Assert.Equal(Faktor01DB.CREATED, (int)TestEnv.TaxRow(2)["taxStatus"]);
         }
 
         [Fact]
@@ -118,9 +113,9 @@ namespace TstJWS.Tests
             DBConn.GetInstance().GetCommand("update faktor01 set taxStatus = 4 where invIden = 1").ExecuteNonQuery();
             AllOk(Send(1));
             Assert.Equal(2, DBUtils.Select("select * from TaxTable where invoiceIden = 1", "t").Tables["t"].Rows.Count);
-            Assert.Equal(Faktor01DB.RE_PROCESSING, (int)TaxRow(1)["taxStatus"]);
+            Assert.Equal(Faktor01DB.RE_PROCESSING, (int)TestEnv.TaxRow(1)["taxStatus"]);
             AllOk(Inquire(1));
-            Assert.Equal(Faktor01DB.RE_UPLOADED, (int)TaxRow(1)["taxStatus"]);
+            Assert.Equal(Faktor01DB.RE_UPLOADED, (int)TestEnv.TaxRow(1)["taxStatus"]);
         }
 
         [Fact]
@@ -130,14 +125,14 @@ namespace TstJWS.Tests
             AllOk(Send(1));
             AllOk(Inquire(1));
             AllOk(main.CancelRow(TestEnv.Row(main, 1)));
-            Assert.Equal(Faktor01DB.CANCEL_PROCESSING, (int)TaxRow(1)["taxStatus"]);
+            Assert.Equal(Faktor01DB.CANCEL_PROCESSING, (int)TestEnv.TaxRow(1)["taxStatus"]);
             AllOk(Inquire(1));
-            Assert.Equal(Faktor01DB.CANCELED, (int)TaxRow(1)["taxStatus"]);
+            Assert.Equal(Faktor01DB.CANCELED, (int)TestEnv.TaxRow(1)["taxStatus"]);
 
             DataGridViewRow first = TestEnv.Grid(main).Rows.Cast<DataGridViewRow>().First(r => Convert.ToInt64(r.Cells["sn"].Value) == 1);
             AllOk(main.ManualCancelRow(first));
             AllOk(Inquire(1));
-            Assert.Equal(Faktor01DB.CANCELED, (int)TaxRow(1)["taxStatus"]);
+            Assert.Equal(Faktor01DB.CANCELED, (int)TestEnv.TaxRow(1)["taxStatus"]);
             Assert.Equal(3, DBUtils.Select("select * from TaxTable where invoiceIden = 1", "t").Tables["t"].Rows.Count);
         }
 
@@ -148,18 +143,18 @@ namespace TstJWS.Tests
             AllOk(Inquire(3));
             TestEnv.Select(main, 3, 4);
             main.LinkReturn(true);
-            Assert.Equal(Faktor01DB.HAS_RETURN, (int)TaxRow(3)["taxStatus"]);
+            Assert.Equal(Faktor01DB.HAS_RETURN, (int)TestEnv.TaxRow(3)["taxStatus"]);
 
             TestEnv.Select(main, 3, 4);
             Assert.Contains("قبلا برای این فاکتور مرجوعی", Assert.Single(TestEnv.Dialogs(() => main.LinkReturn(true))));
 
             AllOk(Send(4));
             AllOk(Inquire(4));
-            Assert.Equal(Faktor01DB.UPLOADED, (int)TaxRow(4)["taxStatus"]);
+            Assert.Equal(Faktor01DB.UPLOADED, (int)TestEnv.TaxRow(4)["taxStatus"]);
 
             TestEnv.Select(main, 3, 4);
             main.LinkReturn(false);
-            Assert.Equal(Faktor01DB.RE_UPLOADED, (int)TaxRow(3)["taxStatus"]);
+            Assert.Equal(Faktor01DB.RE_UPLOADED, (int)TestEnv.TaxRow(3)["taxStatus"]);
             Assert.Equal(0, DBUtils.Select("select * from TaxReturnInvoice", "t").Tables["t"].Rows.Count);
         }
 
@@ -172,9 +167,9 @@ namespace TstJWS.Tests
             AllOk(main.CancelRow(TestEnv.Row(main, 3)));
             List<SendReport> inquiry = Inquire(3);
             Assert.Equal(SendReport.STATUS_ERROR, inquiry[0].Status);
-            Assert.Contains("IRTAXID_UNKNOWN", (string)TaxRow(3)["errStr"]);
-            Assert.Equal(TaxTableDB.FAILED, (int)TaxRow(3)["uploadStatus"]);
-            Assert.Equal(Faktor01DB.RE_UPLOADED, (int)TaxRow(3)["taxStatus"]);
+            Assert.Contains("IRTAXID_UNKNOWN", (string)TestEnv.TaxRow(3)["errStr"]);
+            Assert.Equal(TaxTableDB.FAILED, (int)TestEnv.TaxRow(3)["uploadStatus"]);
+            Assert.Equal(Faktor01DB.RE_UPLOADED, (int)TestEnv.TaxRow(3)["taxStatus"]);
         }
 
         [Fact]
@@ -185,7 +180,7 @@ namespace TstJWS.Tests
                 PrefMngTbl.Write(key, "");
                 Assert.Contains("در قسمت تنظیمات آنرا تعیین نمایید", Send(1)[0].StatusMessage);
             }
-            Assert.Equal(TaxTableDB.IDLE, (int)TaxRow(1)["uploadStatus"]);
+            Assert.Equal(TaxTableDB.IDLE, (int)TestEnv.TaxRow(1)["uploadStatus"]);
         }
 
         [Fact]
@@ -204,7 +199,7 @@ namespace TstJWS.Tests
         public void BillTypeIsChosenForTheSelectedInvoice()
         {
             main.SetBillType(TestEnv.Row(main, 2), Invoice.BILL_TYPE_2);
-            Assert.Equal(2, (int)TaxRow(2)["billType"]);
+            Assert.Equal(2, (int)TestEnv.TaxRow(2)["billType"]);
             Assert.Throws<ExceptionMoadian>(() => main.SetBillType(TestEnv.Row(main, 2), Invoice.BILL_TYPE_1));
         }
 

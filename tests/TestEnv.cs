@@ -51,6 +51,14 @@ namespace TstJWS.Tests
             Pref.SaveCurrencyMulti(1);
         }
 
+        /// <summary>
+        /// The invoice's newest tax record joined with the invoice, as the database holds it.
+        /// </summary>
+        public static System.Data.DataRow TaxRow(int invIden)
+        {
+            return DBUtils.SelectTop("select * from vFaktor01Tax where invIden = " + invIden + " order by sn desc");
+        }
+
         public static FrmMain ShowMain()
         {
             FrmMain main = new FrmMain();
