@@ -10,7 +10,13 @@ public class HintTextBox : TextBox
     public string HintText
     {
         get { return hintText; }
-        set { hintText = value; }
+        set
+        {
+            bool showingHint = Text == hintText;
+            hintText = value;
+            if (showingHint)
+                Text = value;
+        }
     }
     private readonly HashSet<Keys> excludedKeys = new HashSet<Keys>
     {
@@ -144,7 +150,7 @@ public class HintTextBox : TextBox
         }
         else
         {
-            ForeColor = originalForeColor;
+            ForeColor = Text == hintText ? hintColor : originalForeColor;
         }
     }
 }

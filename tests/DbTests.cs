@@ -39,7 +39,7 @@ namespace TstJWS.Tests
             Assert.Equal(400000M, adap.VATTotal());
             Assert.Equal(4400000M, adap.FinalTotal());
             Assert.Equal(3, adap.PaymentType());
-            Assert.Equal(1400000M, adap.CashAmount());
+            Assert.Equal(2400000M, adap.CashAmount());
             Assert.Equal(1, adap.GetContext());
             Assert.Throws<ExceptionMoadian>(() => adap.RefSerial());
 
@@ -59,7 +59,10 @@ namespace TstJWS.Tests
             Assert.Equal(Faktor01DB.HAS_RETURN, (int)TestEnv.TaxRow(3)["taxStatus"]);
             Faktor01Return ret = (Faktor01Return)Faktor01DBFactory.CreateFaktor01("4", Faktor01DB.KIND_RETURN);
             Assert.Equal(new[] { 2M, 4M }, ret.MoadianFaktorls.OrderBy(f => f.Kalacode).Select(f => f.Tedad));
-            Assert.Equal(Invoice.CONTEXT_RETURN, new BuySellAdap(Faktor01DBFactory.CreateFaktor01("4", Faktor01DB.KIND_RETURN)).GetContext());
+            Assert.Equal(Invoice.CONTEXT_RETURN, new BuySellAdap(ret).GetContext());
+            // Each read starts again from the sale's items, which stay as sold.
+            Assert.Equal(new[] { 2M, 4M }, ret.MoadianFaktorls.OrderBy(f => f.Kalacode).Select(f => f.Tedad));
+            Assert.Equal(new[] { 3M, 4M }, ret.SellInvoice.OnlyInvoiceFaktorls.OrderBy(f => f.Kalacode).Select(f => f.Tedad));
             // The sale's record has not been accepted yet, so there is nothing to refer to.
             Assert.Throws<ExceptionMoadian>(() => ret.PenultimateTaxTable);
 

@@ -37,6 +37,9 @@ namespace TstJWS.Tests
             Assert.Equal(new DateTime(2023, 5, 20, 10, 15, 20), PersianDate.persianToDateTime("1402/02/30 10:15:20"));
             Assert.Equal("1402/02/30", PersianDate.addSeparator("14020230"));
             Assert.True(new PersianDate(1403, 1, 1).isLeapYear());
+            // The 33-year cycle: 1408 is leap though 1407 has the year mod 4 of 1403.
+            Assert.False(new PersianDate(1407, 1, 1).isLeapYear());
+            Assert.True(new PersianDate(1408, 1, 1).isLeapYear());
         }
 
         [Fact]
@@ -54,7 +57,6 @@ namespace TstJWS.Tests
             {
                 HintTextBox box = new HintTextBox { HintText = "mobile" };
                 form.Controls.Add(box);
-                box.RealText = "";
                 Assert.Equal("mobile", box.Text);
                 Assert.Equal("", box.RealText);
 

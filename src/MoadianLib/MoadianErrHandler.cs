@@ -19,7 +19,9 @@ namespace TstJWS.MoadianLib
         public static JsonNode getResponseError(WebException webException)
         {
             // Read the response
-            string responseErrorJson = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
+            string responseErrorJson;
+            using (StreamReader reader = new StreamReader(webException.Response.GetResponseStream()))
+                responseErrorJson = reader.ReadToEnd();
             new UI.FrmDialog("web exception:\n" + responseErrorJson).ShowDialog();
             return JsonSerializer.Deserialize<JsonNode>(responseErrorJson);
         }

@@ -111,7 +111,7 @@ INSERT INTO anbar (cod, sstid) VALUES
 INSERT INTO faktor01 (fakcode, kind, faknum, esmcode, tarikh, ghymatkolyfkh, naghd, mondehfkh, tozihat, gn, invIden, taxStatus, billType) VALUES
     (1, 'فروش', 1001, 'شرکت نمونه', '1403/09/20', 2750000, 2750000, 0, '', 0, 1, 1, 0),
     (2, 'فروش', 1002, 'علی رضایی', '1403/09/21', 1100000, 0, 1100000, '', 0, 2, 1, NULL),
-    (3, 'فروش', 1003, 'شرکت نمونه', '1403/09/22', 4400000, 1400000, 2000000, '', 0, 3, 1, 0),
+    (3, 'فروش', 1003, 'شرکت نمونه', '1403/09/22', 4400000, 1400000, 3000000, '', 0, 3, 1, 0),
     (4, 'مرجوعی از', 2001, 'شرکت نمونه', '1403/09/25', 1100000, 1100000, 0, '', 0, 4, 1, 0);
 
 INSERT INTO faktorl (fakcode, faknum, kind, kala, tedad, ghymat, ghymat_2, tarikh, joz, vahed, anbarnum, kalacode, esm, gooroh,

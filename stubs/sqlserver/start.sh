@@ -9,6 +9,7 @@ HERE=$(cd "$(dirname "$0")" && pwd)
 PGBIN=/usr/lib/postgresql/15/bin
 PGPORT=55432
 TDSPORT=${TDS_PORT:-1433}
+SAPASS=Sa123   # the sa password; mixed case, as the accounting program's may be
 mkdir -p "$RUN"
 RUN_PG=(env)
 PGD="$RUN/pg"
@@ -48,7 +49,7 @@ if [ -f "$RUN/tds.pid" ]; then
     for _ in $(seq 50); do kill -0 "$OLD" 2>/dev/null || break; sleep 0.1; done
     rm -f "$RUN/tds.pid"
 fi
-TDS_PG="Host=127.0.0.1;Port=$PGPORT;Username=postgres;Database=db;Pooling=false" \
+TDS_PASSWORD=$SAPASS TDS_PG="Host=127.0.0.1;Port=$PGPORT;Username=postgres;Database=db;Pooling=false" \
     setsid nohup dotnet "$DLL" "$TDSPORT" >"$RUN/tds.log" 2>&1 </dev/null &
 echo $! >"$RUN/tds.pid"
 for _ in $(seq 150); do
@@ -58,4 +59,4 @@ for _ in $(seq 150); do
 done
 
 printf '[gen]\napp_folder=%s/\n' "$RUN" >"$RUN/C:\\solnoren_shared.ini"
-printf 'data source=127.0.0.1,%s;password=sa123;' "$TDSPORT" >"$RUN/DataBase.txt"
+printf 'data source=127.0.0.1,%s;password=%s;' "$TDSPORT" "$SAPASS" >"$RUN/DataBase.txt"

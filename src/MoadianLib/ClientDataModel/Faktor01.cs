@@ -123,7 +123,7 @@ namespace TstJWS.MoadianLib.ClientDataModel
         {
             var recieved = Payments.Sum(x => x.Amount);
 
-            var remain = Mondehfkh + recieved;
+            var remain = Mondehfkh - recieved;
             return remain > 0M ? remain : 0M;
         }
 

@@ -35,7 +35,7 @@ namespace TstJWS.MoadianLib.ClientDataModel
             get
             {
                 // ماندن در مقدار مجموع اجناس
-                List<Faktorl> subtract = new List<Faktorl>(SellInvoice.OnlyInvoiceFaktorls);
+                List<Faktorl> subtract = SellInvoice.OnlyInvoiceFaktorls.ConvertAll(mainRow => mainRow.Clone());
                 OnlyInvoiceFaktorls.ForEach(delegate (Faktorl returnItem)
                 {
                     Faktorl mainFoundFaktorl = subtract.Find(delegate (Faktorl mainRow)

@@ -63,6 +63,11 @@ namespace TstJWS.MoadianLib.ClientDataModel
             Validate();
         }
 
+        public Faktorl Clone()
+        {
+            return (Faktorl)MemberwiseClone();
+        }
+
         private void Validate()
         {
             if(SSTID == null || SSTID.Equals(""))

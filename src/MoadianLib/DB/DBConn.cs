@@ -49,13 +49,13 @@ namespace TstJWS.MoadianLib.DB
             // separator.
             String rootDir = IniFile.ReadString(IniFile.SHARED_FILE, "app_folder", "gen");
             String ddata = File.ReadAllText(rootDir + "DataBase.txt");
-            // The connection settings are lowercased so the key search below ignores case. Any
-            // password taken from this text is therefore lowercased too.
-            ddata = ddata.ToLower();
+            // A lowercased copy is searched so the key search below ignores case; the pieces,
+            // password included, are taken from the text as written.
+            String lower = ddata.ToLower();
 
             // Any mention of the Access file name chooses the Jet provider, whatever else the file
             // contains.
-            if (ddata.Contains("db_solnoren.mdb"))
+            if (lower.Contains("db_solnoren.mdb"))
             {
                 Conn = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;" +
                     "Data Source=" + rootDir + "db_solnoren.mdb;Persist Security Info=False;");
@@ -64,7 +64,7 @@ namespace TstJWS.MoadianLib.DB
             else
             {
                 // Get Data Source
-                int idx = ddata.IndexOf("data source");
+                int idx = lower.IndexOf("data source");
                 // If "data source" is missing, idx is -1 and IndexOf throws.
                 int idx2 = ddata.IndexOf(";", idx);
                 if (idx2 == -1)
@@ -82,7 +82,7 @@ namespace TstJWS.MoadianLib.DB
                 // Get Password
                 String userId;
                 String integSec;
-                idx = ddata.IndexOf("password");
+                idx = lower.IndexOf("password");
                 if (idx != -1)
                 {
                     idx2 = ddata.IndexOf(";", idx);

@@ -164,8 +164,7 @@ namespace TstJWS.MoadianLib.Utils
         }
         public bool isLeapYear()
         {
-            // Leap when year mod 4 is 3.
-            return ((this.y % 4) == 3);
+            return new PersianCalendar().IsLeapYear(this.y);
         }
 
         /// <summary>

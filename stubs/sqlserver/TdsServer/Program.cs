@@ -13,6 +13,7 @@ using Npgsql;
 static class Program
 {
     // Usage: TdsServer [port] [PostgreSQL connection string]; or the TDS_PORT / TDS_PG environment variables.
+    // TDS_PASSWORD, when set, is the password that a login must give.
     static void Main(string[] args)
     {
         int port = int.Parse(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("TDS_PORT") ?? "1433");
@@ -156,6 +157,17 @@ class Session
         int requested = BitConverter.ToInt32(d, 8);
         int dbOff = BitConverter.ToUInt16(d, 68), dbLen = BitConverter.ToUInt16(d, 70);
         string db = dbLen > 0 ? Encoding.Unicode.GetString(d, dbOff, dbLen * 2) : "db";
+        // The password is sent with each byte's halves swapped and then XORed with 0xA5.
+        int pwOff = BitConverter.ToUInt16(d, 44), pwLen = BitConverter.ToUInt16(d, 46);
+        var pw = new byte[pwLen * 2];
+        for (int i = 0; i < pw.Length; i++) { int b = d[pwOff + i] ^ 0xA5; pw[i] = (byte)((b << 4) | (b >> 4)); }
+        string expected = Environment.GetEnvironmentVariable("TDS_PASSWORD");
+        if (expected != null && Encoding.Unicode.GetString(pw) != expected)
+        {
+            Error(18456, "Login failed for user 'sa'.", 14);
+            Done(0x02, 0, 0);
+            return;
+        }
         try
         {
             pg = new NpgsqlConnection(pgConnStr);
