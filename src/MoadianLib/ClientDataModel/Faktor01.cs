@@ -73,7 +73,7 @@ namespace TstJWS.MoadianLib.ClientDataModel
             if (TaxStatus != Faktor01DB.CREATED)
                 throw new ExceptionMoadian("این فاکتور به سامانه مودیان ارسال شده است. امکان تغییر دادن نوع آن نیست. در صورت نیاز آنرا ابطال نمایید.");
 
-            if (billType == 1 && !MAshkhas.IsBuyerInfoExists())
+            if (billType == Invoice.BILL_TYPE_1 && !MAshkhas.IsBuyerInfoExists())
                 throw new ExceptionMoadian("کد ملی، کد اقتصادی و نوع شخص خریدار تعیین نشده است.\n" +
                     "در قسمت تغییر شخص، اطلاعات تکمیلی شخص را وارد نمایید.");
 
@@ -83,7 +83,7 @@ namespace TstJWS.MoadianLib.ClientDataModel
 
         public void SetBillType()
         {
-            if (BillType == 0)
+            if (BillType == Invoice.BILL_TYPE_UNDEF)
             {
                 int detection = PrefMngTbl.Read(PrefMngTbl.BILL_TYPE_DETECTION, PrefMngTbl.BILL_DETECTION_ALL_1);
                 if (detection == PrefMngTbl.BILL_DETECTION_ALL_1)
@@ -94,26 +94,26 @@ namespace TstJWS.MoadianLib.ClientDataModel
 
                     else
                     {
-                        new Faktor01DB().UpdateBillType(FakCode, 1);
-                        BillType = 1;
+                        new Faktor01DB().UpdateBillType(FakCode, Invoice.BILL_TYPE_1);
+                        BillType = Invoice.BILL_TYPE_1;
                     }
                 }
                 else if (detection == PrefMngTbl.BILL_DETECTION_ALL_2)
                 {
-                    new Faktor01DB().UpdateBillType(FakCode, 2);
-                    BillType = 2;
+                    new Faktor01DB().UpdateBillType(FakCode, Invoice.BILL_TYPE_2);
+                    BillType = Invoice.BILL_TYPE_2;
                 }
                 else if (detection == PrefMngTbl.BILL_DETECTION_NAT_CODE)
                 {
                     if (MAshkhas.IsBuyerInfoExists())
                     {
-                        new Faktor01DB().UpdateBillType(FakCode, 1);
-                        BillType = 1;
+                        new Faktor01DB().UpdateBillType(FakCode, Invoice.BILL_TYPE_1);
+                        BillType = Invoice.BILL_TYPE_1;
                     }
                     else
                     {
-                        new Faktor01DB().UpdateBillType(FakCode, 2);
-                        BillType = 2;
+                        new Faktor01DB().UpdateBillType(FakCode, Invoice.BILL_TYPE_2);
+                        BillType = Invoice.BILL_TYPE_2;
                     }
                 }
             }

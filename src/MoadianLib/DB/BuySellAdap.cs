@@ -128,9 +128,9 @@ namespace TstJWS.MoadianLib.DB
             switch (faktor01.TaxStatus)
             {
                 // A return invoice with status 1 is sent as subject 4 rather than as an original.
-                case 1: return faktor01.Kind.Equals("مرجوعی از") ? 4 : 1;
-                case 4: return 2;
-                case 3: case 6: return 3;
+                case Faktor01DB.CREATED: return faktor01.Kind.Equals(Faktor01DB.KIND_RETURN) ? Invoice.CONTEXT_RETURN : Invoice.CONTEXT_NEW;
+                case Faktor01DB.EDITED: return Invoice.CONTEXT_EDIT;
+                case Faktor01DB.UPLOADED: case Faktor01DB.RE_UPLOADED: return Invoice.CONTEXT_CANCEL;
                 default: throw new ExceptionMoadian("موضوع صورتحساب قابل تشخیص نیست");
             }
         }
@@ -140,8 +140,8 @@ namespace TstJWS.MoadianLib.DB
         /// </summary>
         public int BillType()
         {
-            if(faktor01.BillType != 1 && faktor01.BillType != 2 &&
-                 faktor01.BillType != 3)
+            if(faktor01.BillType != Invoice.BILL_TYPE_1 && faktor01.BillType != Invoice.BILL_TYPE_2 &&
+                 faktor01.BillType != Invoice.BILL_TYPE_3)
             {
                 throw new ExceptionMoadian(".نوع صورتحساب تعیین نشده است\n" +
                     string.Format("فاکتور {0} {1}", faktor01.Kind, faktor01.Faknum));
@@ -182,10 +182,10 @@ namespace TstJWS.MoadianLib.DB
         {
             decimal remained = faktor01.CalcRemain();
             if (remained == faktor01.Ghymatkolyfkh)
-                return 2; // نسیه
+                return Invoice.PAY_ALL_DEBIT; // نسیه
             if (remained == 0)
-                return 1; // نقد
-            return 3; // ترکیبی
+                return Invoice.PAY_ALL_CASH; // نقد
+            return Invoice.PAY_CASH_DEBIT; // ترکیبی
         }
 
         public decimal CashAmount()

@@ -63,7 +63,7 @@ namespace TstJWS.MoadianLib.DB
 
         internal static string Quote(string s)
         {
-            if (DBConn.GetInstance().ConnType == 1)
+            if (DBConn.GetInstance().ConnType == DBConn.SQL_CONNECTION)
                 return "N'" + s?.Replace("'", "''") + "'";
             else
                 return "'" + s?.Replace("'", "''") + "'";
@@ -71,7 +71,7 @@ namespace TstJWS.MoadianLib.DB
 
         internal static string UIDFormat(string s)
         {
-            if (DBConn.GetInstance().ConnType == 1)
+            if (DBConn.GetInstance().ConnType == DBConn.SQL_CONNECTION)
                 return "'" + s?.Replace("'", "''") + "'";
             else
                 return "{" + s + "}";

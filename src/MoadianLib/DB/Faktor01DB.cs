@@ -110,7 +110,7 @@ namespace TstJWS.MoadianLib.DB
                     updateCmd.Transaction = tran;
 
                     string updativeTT = "update TaxTable set referenceNO = " + DBUtils.UIDFormat(refNo) +
-                        string.Format(", uploadStatus = {0}", TaxTableDB.UPLOAD_STATUS_INT["SENT"]) +
+                        string.Format(", uploadStatus = {0}", TaxTableDB.SENT) +
                         ", uploadDateTime = '" + new Utils.PersianDate().ToPersianDateTime() + "'" +
                         string.Format("where sn = {0}", dr["sn"]);
                     updateCmd.CommandText = updativeTT;

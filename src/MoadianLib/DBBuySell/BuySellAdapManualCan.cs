@@ -31,7 +31,7 @@ namespace TstJWS.MoadianLib.DBBuySell
         
         public override int GetContext()
         {
-            return 3;
+            return Invoice.CONTEXT_CANCEL;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace TstJWS.MoadianLib.DBBuySell
         public static Faktor01 CreateFaktor01(DataGridViewRow row)
         {
             // Value.ToString() throws if the kind cell is null.
-            if (row.Cells["kind"].Value.ToString() == "مرجوعی از")
+            if (row.Cells["kind"].Value.ToString() == Faktor01DB.KIND_RETURN)
             {
                 return (Faktor01)new Faktor01DBReturn().LoadObject(row);
             }
@@ -25,7 +25,7 @@ namespace TstJWS.MoadianLib.DBBuySell
         }
         public static Faktor01 CreateFaktor01(String invenId, String kind)
         {
-            if (kind == "مرجوعی از")
+            if (kind == Faktor01DB.KIND_RETURN)
             {
                 return (Faktor01)new Faktor01DBReturn().LoadObject(invenId);
             }

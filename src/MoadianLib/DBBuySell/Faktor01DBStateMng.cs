@@ -13,7 +13,7 @@ namespace TstJWS.MoadianLib.DBBuySell
         public void IsUploadable(DataGridViewRow row)
         {
             int currTaxStatus = (int)row.Cells["taxStatus"].Value;
-            if (currTaxStatus == 1 || currTaxStatus == 4) 
+            if (currTaxStatus == Faktor01DB.CREATED || currTaxStatus == Faktor01DB.EDITED) 
             {
                 return;
             }
@@ -31,25 +31,25 @@ namespace TstJWS.MoadianLib.DBBuySell
             int currUploadStatus = (int)(row["uploadStatus"]);
             switch (currUploadStatus)
             {
-                case 0:
-                case 2:
+                case TaxTableDB.IDLE:
+                case TaxTableDB.FAILED:
                     int taxStatus = (int)row["taxStatus"];
-                    if (taxStatus == 1)
+                    if (taxStatus == Faktor01DB.CREATED)
                     {
-                        return 2;
+                        return Faktor01DB.PROCESSING;
                     }
-                    else if(taxStatus == 4)
+                    else if(taxStatus == Faktor01DB.EDITED)
                     {
-                        return 5;
+                        return Faktor01DB.RE_PROCESSING;
                     }
-                    else if (taxStatus == 3 || taxStatus == 6)
+                    else if (taxStatus == Faktor01DB.UPLOADED || taxStatus == Faktor01DB.RE_UPLOADED)
                     {
                         // Statuses 3, 6 and 8 all move to 9.
-                        return 9;
+                        return Faktor01DB.CANCEL_PROCESSING;
                     }
-                    else if (taxStatus == 8)
+                    else if (taxStatus == Faktor01DB.CANCELED)
                     {
-                        return 9;
+                        return Faktor01DB.CANCEL_PROCESSING;
                     }
                     // STATUS is indexed by taxStatus, so a value outside the table throws an index
                     // error instead of this message.
@@ -66,7 +66,7 @@ namespace TstJWS.MoadianLib.DBBuySell
         internal int AfterAddInquiryState(DataRow row, string newUploadStatusStr)
         {
             int currUploadStatus = (int)(row["uploadStatus"]);
-            if (currUploadStatus != 5 && currUploadStatus != 3 && currUploadStatus != 4)
+            if (currUploadStatus != TaxTableDB.SENT && currUploadStatus != TaxTableDB.IN_PROGRESS && currUploadStatus != TaxTableDB.NOT_FOUND)
             {
                 throw new ExceptionMoadian("امکان بروزآوری استعلام فاکتور نیست\n" + "شماره سند: " + row["sn"] +
                     string.Format("\nفاکتور: {0}", row["faknum"]));
@@ -79,9 +79,9 @@ namespace TstJWS.MoadianLib.DBBuySell
             {
                 // For each pending tax status, upload result 1 advances it and result 2 sends it
                 // back. Any other result leaves the status unchanged, e.g. 5 becomes 6, 4 or 5.
-                case 2: return (newUploadStatus == 1) ? 3 : (newUploadStatus == 2 ? 1 : 2);
-                case 5: return (newUploadStatus == 1) ? 6 : (newUploadStatus == 2 ? 4 : 5);
-                case 9: return (newUploadStatus == 1) ? 8 : (newUploadStatus == 2 ? 6 : 9);
+                case Faktor01DB.PROCESSING: return (newUploadStatus == TaxTableDB.SUCCESS) ? Faktor01DB.UPLOADED : (newUploadStatus == TaxTableDB.FAILED ? Faktor01DB.CREATED : Faktor01DB.PROCESSING);
+                case Faktor01DB.RE_PROCESSING: return (newUploadStatus == TaxTableDB.SUCCESS) ? Faktor01DB.RE_UPLOADED : (newUploadStatus == TaxTableDB.FAILED ? Faktor01DB.EDITED : Faktor01DB.RE_PROCESSING);
+                case Faktor01DB.CANCEL_PROCESSING: return (newUploadStatus == TaxTableDB.SUCCESS) ? Faktor01DB.CANCELED : (newUploadStatus == TaxTableDB.FAILED ? Faktor01DB.RE_UPLOADED : Faktor01DB.CANCEL_PROCESSING);
                 default: throw new ExceptionMoadian("امکان بروزآوری استعلام فاکتور نیست\n" + "وضعیت فعلی: " +
                 Faktor01DB.STATUS[taxStatus] + "\nشماره سند: " + row["sn"] +
                     string.Format("\nفاکتور: {0}", row["faknum"]));
@@ -91,7 +91,7 @@ namespace TstJWS.MoadianLib.DBBuySell
         internal void CanBeInquiried(DataGridViewRow row)
         {
             int currUploadStatus = (int)(row.Cells["uploadStatus"].Value);
-            if (currUploadStatus == 5 || currUploadStatus == 3 || currUploadStatus == 4)
+            if (currUploadStatus == TaxTableDB.SENT || currUploadStatus == TaxTableDB.IN_PROGRESS || currUploadStatus == TaxTableDB.NOT_FOUND)
             {
                 return;
             }
@@ -105,7 +105,7 @@ namespace TstJWS.MoadianLib.DBBuySell
         public void IsCancelable(DataGridViewRow row)
         {
             int currTaxStatus = (int)(row.Cells["taxStatus"].Value);
-            if (currTaxStatus == 3 || currTaxStatus == 6)
+            if (currTaxStatus == Faktor01DB.UPLOADED || currTaxStatus == Faktor01DB.RE_UPLOADED)
             {
                 return;
             }

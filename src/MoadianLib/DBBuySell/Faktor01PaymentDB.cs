@@ -34,7 +34,7 @@ namespace TstJWS.MoadianLib.DBBuySell
                 {
                     payments.Add(new Faktor01Payment()
                     {
-                        PayType = 3,
+                        PayType = Faktor01Payment.PAY_CHECK,
                         Amount = (decimal)reader["mablaghch"],
                         Status = (string)reader["status"]
                     });

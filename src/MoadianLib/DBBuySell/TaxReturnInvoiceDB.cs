@@ -28,7 +28,7 @@ namespace TstJWS.MoadianLib.DBBuySell
             {
                 cmd.ExecuteNonQuery();
                 cmd.CommandText = String.Format("update Faktor01 set taxStatus = '{0}' where invIden = {1}",
-                        7, taxRetInvoice.InvoiceIdenSell);
+                        Faktor01DB.HAS_RETURN, taxRetInvoice.InvoiceIdenSell);
                 cmd.ExecuteNonQuery();
 
                 transaction.Commit();
@@ -56,7 +56,7 @@ namespace TstJWS.MoadianLib.DBBuySell
             {
                 cmd.ExecuteNonQuery();
                 cmd.CommandText = String.Format("update Faktor01 set taxStatus = '{0}' where invIden = {1}",
-                        6, taxReturnInvoice.InvoiceIdenSell);
+                        Faktor01DB.RE_UPLOADED, taxReturnInvoice.InvoiceIdenSell);
                 cmd.ExecuteNonQuery();
 
                 transaction.Commit();
