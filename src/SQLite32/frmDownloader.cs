@@ -62,11 +62,11 @@ namespace SQLite32
                             Pref.SaveLastExtractFolder(extractDir);
 
                         }
-                        catch (Exception exx)
+                        catch (Exception ex)
                         {
                             lblInfo.Hide();
                             imgLoader.Hide();
-                            lblError.Text = "خطا در بازگشایی: " + exx.Message;
+                            lblError.Text = "خطا در بازگشایی: " + ex.Message;
                             lblError.Show();
                             imgError.Show();
                         }

@@ -9,7 +9,7 @@ namespace TstJWS.MoadianLib.DB
         object LoadObject(DataGridViewRow row);
         object LoadObject(string key);
         BindingSource SelectAll();
-        BindingSource SelectAll(string w1, string w2);
+        BindingSource SelectAll(string whereKind, string where);
         /// <summary>
         /// This returns a string from the insert rather than a success flag.
         /// </summary>

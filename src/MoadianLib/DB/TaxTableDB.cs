@@ -103,7 +103,7 @@ namespace TstJWS.MoadianLib.DB
             return s.Rows[0]["uuqid"].ToString();
         }
 
-        public BindingSource SelectAll(string w1, string w2)
+        public BindingSource SelectAll(string whereKind, string where)
         {
             throw new NotSupportedException();
         }

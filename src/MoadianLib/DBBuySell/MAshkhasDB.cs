@@ -54,7 +54,7 @@ namespace TstJWS.MoadianLib.DBBuySell
             throw new NotImplementedException();
         }
 
-        public BindingSource SelectAll(string w1, string w2)
+        public BindingSource SelectAll(string whereKind, string where)
         {
             throw new NotImplementedException();
         }

@@ -48,11 +48,11 @@ namespace TstJWS.MoadianLib.SrvDataModel
             this.RefID = Convert.ToString(row.Cells["referenceNO"].Value);
         }
 
-        public SendReport(int invIden, decimal invNO, string invKidn, string uId)
+        public SendReport(int invIden, decimal invNO, string invKind, string uId)
         {
             this.InvoiceIden = invIden;
             this.InvoiceNO = Convert.ToString(invNO);
-            this.InvoiceKind = invKidn;
+            this.InvoiceKind = invKind;
             this.UID = uId;
         }
 

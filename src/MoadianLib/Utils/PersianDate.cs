@@ -113,30 +113,30 @@ namespace TstJWS.MoadianLib.Utils
         }
         public override string ToString()
         {
-            string fa = getY().ToString();
-            if (fa.Length == 1)
-                fa = "0" + fa;
-            string far = getM().ToString();
-            if (far.Length == 1)
-                far = "0" + far;
-            string faa = getD().ToString();
-            if (faa.Length == 1)
-                faa = "0" + faa;
-            string f = "/";
-            return fa + f + far + f + faa;
+            string year = getY().ToString();
+            if (year.Length == 1)
+                year = "0" + year;
+            string month = getM().ToString();
+            if (month.Length == 1)
+                month = "0" + month;
+            string day = getD().ToString();
+            if (day.Length == 1)
+                day = "0" + day;
+            string separator = "/";
+            return year + separator + month + separator + day;
         }
         public string simpleStr()
         {
-            string fa = getY().ToString();
-            if (fa.Length == 1)
-                fa = "0" + fa;
-            string far = getM().ToString();
-            if (far.Length == 1)
-                far = "0" + far;
-            string faa = getD().ToString();
-            if (faa.Length == 1)
-                faa = "0" + faa;
-            return fa + far + faa;
+            string year = getY().ToString();
+            if (year.Length == 1)
+                year = "0" + year;
+            string month = getM().ToString();
+            if (month.Length == 1)
+                month = "0" + month;
+            string day = getD().ToString();
+            if (day.Length == 1)
+                day = "0" + day;
+            return year + month + day;
         }
 
         /// <summary>

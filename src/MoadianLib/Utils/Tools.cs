@@ -8,14 +8,14 @@ namespace TstJWS.MoadianLib.Utils
         /// <summary>
         /// Shows a message and returns false unless exactly one row is selected.
         /// </summary>
-        public static bool OnlyOneRowChosen(DataGridView dataGridView1)
+        public static bool OnlyOneRowChosen(DataGridView dataGridView)
         {
-            if (dataGridView1.SelectedRows.Count == 0)
+            if (dataGridView.SelectedRows.Count == 0)
             {
                 MessageBox.Show("لطفا ردیف مورد نظر را انتخاب نمایید");
                 return false;
             }
-            else if (dataGridView1.SelectedRows.Count > 1)
+            else if (dataGridView.SelectedRows.Count > 1)
             {
                 MessageBox.Show("بایستی فقط یک ردیف را انتخاب نمایید");
                 return false;
