@@ -187,8 +187,7 @@ namespace TstJWS.MoadianLib
             Jose.JweRecipient recipient = new Jose.JweRecipient(Jose.JweAlgorithm.RSA_OAEP_256, srvCryptoServiceProvider, selectKey);
 
             // Compact JWE with A256GCM content encryption. The output is a single dotted string.
-            string str = Jose.JWE.Encrypt(jws, new Jose.JweRecipient[] { recipient }, Jose.JweEncryption.A256GCM, null, Jose.SerializationMode.Compact);
-            return str;
+            return Jose.JWE.Encrypt(jws, new Jose.JweRecipient[] { recipient }, Jose.JweEncryption.A256GCM, null, Jose.SerializationMode.Compact);
         }
 
         /// <summary>

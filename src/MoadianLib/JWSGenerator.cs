@@ -27,13 +27,12 @@ namespace TstJWS.MoadianLib
 
             // The payload is parsed as JSON first, so it must be valid JSON or this throws. x5c
             // carries the base64 DER certificate.
-            string encoded = JwtBuilder.Create()
+            return JwtBuilder.Create()
                 .WithAlgorithm(new RS256Algorithm(myRsaPublicKey, myRsaPrivateKey))
                 .AddHeader(HeaderName.X5c, new[] { Convert.ToBase64String(certificate.GetRawCertData()) })
                 .AddHeader("sigT", DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", System.Globalization.CultureInfo.InvariantCulture))
                 .AddHeader("crit", new[] { "sigT" })
                 .Encode(JsonSerializer.Deserialize<System.Text.Json.Nodes.JsonNode>(payload));
-            return encoded;
         }
     }
 }

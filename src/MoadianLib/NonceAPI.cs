@@ -10,8 +10,7 @@ namespace TstJWS.MoadianLib
     {
         override protected string DownloadString(WebClient wc)
         {
-            string response = wc.DownloadString(TaxAPI.API_URL + "nonce" + TaxAPI.SUFFIX);
-            return response;
+            return wc.DownloadString(TaxAPI.API_URL + "nonce" + TaxAPI.SUFFIX);
         }
     }
 }

@@ -9,8 +9,7 @@ namespace TstJWS.MoadianLib
         {
             // Server information needs the auth token, unlike the nonce call.
             this.AddToken(wc);
-            string response = wc.DownloadString(TaxAPI.API_URL + "server-information" + TaxAPI.SUFFIX);
-            return response;
+            return wc.DownloadString(TaxAPI.API_URL + "server-information" + TaxAPI.SUFFIX);
         }
     }
 }

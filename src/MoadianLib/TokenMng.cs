@@ -15,9 +15,7 @@ namespace TstJWS.MoadianLib
                 + "\"clientId\":\"" + Utils.Pref.GetUniquClientId() + "\"}";
 
             // Signed with the same key and certificate as invoices.
-            string signedJWT = new JWSGenerator(payload).getJWS();
-
-            return signedJWT;
+            return new JWSGenerator(payload).getJWS();
         }
     }
 }

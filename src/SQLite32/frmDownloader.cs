@@ -91,7 +91,7 @@ namespace SQLite32
         private void frmDownloader_FormClosing(object sender, FormClosingEventArgs e)
         {
             e.Cancel = lblInfo.Visible;
-            if (e.Cancel == true)
+            if (e.Cancel)
             {
                 MessageBox.Show("لطفا تا اتمام دانلود صبر نمایید", "بروز رسانی", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }

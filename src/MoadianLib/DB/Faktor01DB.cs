@@ -109,11 +109,10 @@ namespace TstJWS.MoadianLib.DB
                 {
                     updateCmd.Transaction = tran;
 
-                    string updativeTT = "update TaxTable set referenceNO = " + DBUtils.UIDFormat(refNo) +
+                    updateCmd.CommandText = "update TaxTable set referenceNO = " + DBUtils.UIDFormat(refNo) +
                         string.Format(", uploadStatus = {0}", TaxTableDB.SENT) +
                         ", uploadDateTime = '" + new Utils.PersianDate().ToPersianDateTime() + "'" +
                         string.Format("where sn = {0}", dr["sn"]);
-                    updateCmd.CommandText = updativeTT;
                     updateCmd.ExecuteNonQuery();
 
                     updateCmd.CommandText = string.Format("update Faktor01 set taxStatus = {0} where fakcode = {1}", newStat, dr["fakcode"]);
@@ -158,9 +157,8 @@ namespace TstJWS.MoadianLib.DB
                 {
                     updateCmd.Transaction = tran;
 
-                    string updativeTT = "update TaxTable set " + string.Format(" uploadStatus = {0}", uStat) + error +
+                    updateCmd.CommandText = "update TaxTable set " + string.Format(" uploadStatus = {0}", uStat) + error +
                         string.Format(" where sn = {0}", dr["sn"]);
-                    updateCmd.CommandText = updativeTT;
                     updateCmd.ExecuteNonQuery();
 
                     updateCmd.CommandText = string.Format("update Faktor01 set taxStatus = {0} where fakcode = {1}", newStat, dr["fakcode"]);

@@ -75,8 +75,7 @@ namespace TstJWS.MoadianLib.Utils
         public int getM() { return m; }
         public int getY()
         {
-            // Returns the same value as y.
-            return int.Parse(y.ToString());
+            return y;
         }
 
         public String getStrD()
@@ -144,8 +143,7 @@ namespace TstJWS.MoadianLib.Utils
         /// </summary>
         public string ToPersianDateTime()
         {
-            string dateTime = this.ToString() + "-" + System.DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
-            return dateTime;
+            return this.ToString() + "-" + System.DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         public PersianDate addDays(int days)

@@ -33,10 +33,8 @@ namespace TstJWS.MoadianLib.Utils
             var fullTax = ToDecimal(memoryId) + date.ToString().PadLeft(6, '0') + serial.ToString().PadLeft(12, '0');
 
             // Upper-cased after joining, so the hex digits come out as capitals.
-            var taxIdResult = (tax + _errorDetectionAlgorithm.GenerateCheckDigit(fullTax))
+            return (tax + _errorDetectionAlgorithm.GenerateCheckDigit(fullTax))
                                 .ToUpperInvariant();
-
-            return taxIdResult;
         }
 
         private static string ToDecimal(string memoryId)
